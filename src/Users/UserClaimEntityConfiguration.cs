@@ -1,0 +1,35 @@
+/*
+ * Maps the user-to-claim link table with two required foreign keys, one to User and one to
+ * ClaimEntity, and seeds three links.
+ */
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using FenbeRen.One.Users;
+
+namespace FenbeRen.One.DAL.Users
+{
+    public class UserClaimEntityConfiguration : IEntityTypeConfiguration<FenbeRen.One.Users.UserClaim>
+    {
+        public void Configure(EntityTypeBuilder<FenbeRen.One.Users.UserClaim> builder)
+        {
+            builder.ToTable("aszero_user_claims");
+            builder.HasOne(uc => uc.User)
+                .WithMany(u => u.UserClaims)
+                .HasForeignKey(uc => uc.UserId)
+                .IsRequired();
+            builder.HasOne(uc => uc.ClaimEntity)
+                .WithMany(u => u.UserClaims)
+                .HasForeignKey(uc => uc.ClaimEntityId)
+                .IsRequired();
+            // Links user 1 to claims 1 and 1000 and user 5 to claim 5. Because both keys are
+            // required, those user and claim rows must exist when the seed is applied. The role
+            // mapping seed also maps role 1 to claim 1000.
+            var data1 = new UserClaim { Id = 1, ClaimEntityId = 1, UserId = 1 };
+            builder.HasData(data1);
+            var data2 = new UserClaim { Id = 5, ClaimEntityId = 5, UserId = 5 };
+            builder.HasData(data2);
+            var data3 = new UserClaim { Id = 6, ClaimEntityId = 1000, UserId = 1 };
+            builder.HasData(data3);
+        }
+    }
+}
