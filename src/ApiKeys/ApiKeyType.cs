@@ -1,0 +1,7 @@
+namespace FenbeRen.One.ApiKeys;
+
+public enum ApiKeyType
+{
+    Substation,
+    Extern
+}
