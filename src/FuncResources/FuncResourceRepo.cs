@@ -31,7 +31,7 @@ public class FuncResourceRepo<TDbContext> : EFCoreRepoBase<TDbContext, int, Func
 
     public async Task<IList<FuncResource>> ListFuncResourcesForClaimAsync(string claimType, string claimValue)
     {
-        var list = new List<ClaimItem>();
+        var list = new List<ClaimItem>() { new ClaimItem { ClaimType = claimType, ClaimValue = claimValue } };
 
         return await this.ListFuncResourcesForClaimAsync(list);
     }

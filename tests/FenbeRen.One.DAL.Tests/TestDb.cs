@@ -28,6 +28,8 @@ public sealed class TestDb : IDisposable
 
     public IServiceScope NewScope() => _provider.CreateScope();
 
+    public static T Get<T>(IServiceScope scope) => scope.ServiceProvider.GetRequiredService<T>();
+
     public void Dispose()
     {
         _provider.Dispose();
