@@ -40,6 +40,7 @@ public class FuncResourceRepo<TDbContext> : EFCoreRepoBase<TDbContext, int, Func
     {
         var resources = (await _dbContext.Set<FuncResource>()
               .AsNoTracking()
+              .Where(r => !r.IsDeleted)
               .Include(m => m.Parent)
               .ToListAsync())
               .Where(r =>

@@ -48,5 +48,10 @@ public class FuncResourceTests
 
         Assert.Equal(new[] { 1, 2, 3, 4, 7 }, byItems.Select(r => r.Id).OrderBy(i => i));
         Assert.Equal(new[] { 1, 2, 3, 4, 7 }, byTypeAndValue.Select(r => r.Id).OrderBy(i => i));
+
+        var monitoring = await repo.LoadResourceAsync(7);
+        monitoring.IsDeleted = true;
+        await repo.UpdateResouceAsync(monitoring);
+        Assert.Equal(new[] { 1, 2, 3, 4 }, (await repo.ListFuncResourcesForClaimAsync(ClaimTypes.Role, "Ope")).Select(r => r.Id).OrderBy(i => i));
     }
 }
