@@ -21,30 +21,27 @@ internal class ApiKeyRepo<TDbContext> : EFCoreRepoBase<TDbContext, int, ApiKey>,
     /// </summary>
     public override async Task<ApiKey> FindAsync(int key)
     {
-        var item = await _dbContext.Set<ApiKey>()
+        return await _dbContext.Set<ApiKey>()
                                     .Include(k => k.Claims)
                                         .ThenInclude(c => c.ClaimEntity)
                                     .FirstOrDefaultAsync(k => k.Id == key);
-
-        return item;
     }
 
     public async Task<ApiKey> LoadApiKeyAsync(string clientId, string token, bool tracking = false)
     {
-        IQueryable<ApiKey> q = _dbContext.Set<ApiKey>().AsQueryable();
+        IQueryable<ApiKey> q = _dbContext.Set<ApiKey>();
 
         if (!tracking)
         {
             q = q.AsNoTracking();
         }
 
-        var apikey = await q.Where(k => k.Token == token
+        return await q.Where(k => k.Token == token
                                     && k.ClientIdentifier == clientId
                                     && k.Valid)
                             .Include(k => k.Claims)
                                 .ThenInclude(c => c.ClaimEntity)
                             .FirstOrDefaultAsync();
-        return apikey;
     }
 
     public async Task<IList<Claim>> LoadClaimsAsync(ApiKey apikey)

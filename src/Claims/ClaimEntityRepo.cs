@@ -11,31 +11,25 @@ internal class ClaimEntityRepo<TDbContext> : EFCoreRepoBase<TDbContext, int, Cla
 
     public async Task<ClaimEntity> FindByClaimTypeAndValueAsync(string claimType, string claimValue)
     {
-        var claim = await _dbContext.Set<ClaimEntity>()
+        return await _dbContext.Set<ClaimEntity>()
             .Where(c => c.ClaimType == claimType && c.ClaimValue == claimValue)
             .FirstOrDefaultAsync();
-
-        return claim;
     }
 
     public async Task<IList<System.Security.Claims.Claim>> ListAllClaimsAsync()
     {
-        var claims = (await _dbContext.Set<ClaimEntity>()
+        return (await _dbContext.Set<ClaimEntity>()
             .Where(r => !r.IsDeleted)
             .ToListAsync())
             .Select(c => new System.Security.Claims.Claim(c.ClaimType, c.ClaimValue))
             .ToList();
-        return claims;
     }
 
     public async Task<ClaimEntity> FindClaimByRoleAsync(string role)
     {
-        const string claimType = ClaimTypes.Role;
-        var claim = await _dbContext.Set<ClaimEntity>()
-            .Where(c => c.ClaimType == claimType && c.ClaimValue == role)
+        return await _dbContext.Set<ClaimEntity>()
+            .Where(c => c.ClaimType == ClaimTypes.Role && c.ClaimValue == role)
             .FirstOrDefaultAsync();
-
-        return claim;
     }
 
     public async Task<IList<ClaimEntity>> FindClaimByRolesAsync(IList<string> roles)
@@ -44,11 +38,8 @@ internal class ClaimEntityRepo<TDbContext> : EFCoreRepoBase<TDbContext, int, Cla
         {
             return new List<ClaimEntity>();
         }
-        const string claimType = ClaimTypes.Role;
-        var claims = await _dbContext.Set<ClaimEntity>()
-            .Where(c => c.ClaimType == claimType && roles.Contains(c.ClaimValue))
+        return await _dbContext.Set<ClaimEntity>()
+            .Where(c => c.ClaimType == ClaimTypes.Role && roles.Contains(c.ClaimValue))
             .ToListAsync();
-
-        return claims;
     }
 }

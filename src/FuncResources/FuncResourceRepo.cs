@@ -13,27 +13,23 @@ public class FuncResourceRepo<TDbContext> : EFCoreRepoBase<TDbContext, int, Func
 
     public async Task<FuncResource> LoadResourceAsync(string uniqueName)
     {
-        var res = await _dbContext.Set<FuncResource>()
+        return await _dbContext.Set<FuncResource>()
              .Where(r => !r.IsDeleted)
              .FirstOrDefaultAsync(x => x.UniqueName == uniqueName);
-
-        return res;
     }
 
     public async Task<IList<FuncResource>> LoadAllResoucesAsync()
     {
-        var resources = await _dbContext.Set<FuncResource>()
+        return await _dbContext.Set<FuncResource>()
             .Where(r => !r.IsDeleted)
             .ToListAsync();
-
-        return resources;
     }
 
     public async Task<IList<FuncResource>> ListFuncResourcesForClaimAsync(string claimType, string claimValue)
     {
         var list = new List<ClaimItem>() { new ClaimItem { ClaimType = claimType, ClaimValue = claimValue } };
 
-        return await this.ListFuncResourcesForClaimAsync(list);
+        return await ListFuncResourcesForClaimAsync(list);
     }
 
     public async Task<IList<FuncResource>> ListFuncResourcesForClaimAsync(IList<ClaimItem> claims)
@@ -67,10 +63,8 @@ public class FuncResourceRepo<TDbContext> : EFCoreRepoBase<TDbContext, int, Func
 
     public async Task<FuncResource> LoadResourceByUniqueNameAsync(string uniqueName)
     {
-        var res = await _dbContext.Set<FuncResource>()
+        return await _dbContext.Set<FuncResource>()
             .Include(f => f.Parent)
             .FirstOrDefaultAsync(f => f.UniqueName == uniqueName);
-
-        return res;
     }
 }

@@ -6,7 +6,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using FenbeRen.One.Roles;
 using FenbeRen.One.Claims;
-using FenbeRen.One.FuncResources;
 
 namespace FenbeRen.One.DAL.Roles
 {
@@ -30,8 +29,7 @@ namespace FenbeRen.One.DAL.Roles
                 .OnDelete(DeleteBehavior.NoAction);
             // This maps role claim 1 to claim 1000, the same pair of ids that the user-claim seed
             // gives user 1.
-            var data1 = new RoleClaimMapping() { Id = 1, RoleId = 1, ClaimId = 1000 };
-            builder.HasData(data1);
+            builder.HasData(new RoleClaimMapping() { Id = 1, RoleId = 1, ClaimId = 1000 });
         }
     }
 }

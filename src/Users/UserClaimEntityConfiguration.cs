@@ -8,9 +8,9 @@ using FenbeRen.One.Users;
 
 namespace FenbeRen.One.DAL.Users
 {
-    public class UserClaimEntityConfiguration : IEntityTypeConfiguration<FenbeRen.One.Users.UserClaim>
+    public class UserClaimEntityConfiguration : IEntityTypeConfiguration<UserClaim>
     {
-        public void Configure(EntityTypeBuilder<FenbeRen.One.Users.UserClaim> builder)
+        public void Configure(EntityTypeBuilder<UserClaim> builder)
         {
             builder.ToTable("aszero_user_claims");
             builder.HasOne(uc => uc.User)
@@ -24,12 +24,9 @@ namespace FenbeRen.One.DAL.Users
             // Links user 1 to claims 1 and 1000 and user 5 to claim 5. Because both keys are
             // required, those user and claim rows must exist when the seed is applied. The role
             // mapping seed also maps role 1 to claim 1000.
-            var data1 = new UserClaim { Id = 1, ClaimEntityId = 1, UserId = 1 };
-            builder.HasData(data1);
-            var data2 = new UserClaim { Id = 5, ClaimEntityId = 5, UserId = 5 };
-            builder.HasData(data2);
-            var data3 = new UserClaim { Id = 6, ClaimEntityId = 1000, UserId = 1 };
-            builder.HasData(data3);
+            builder.HasData(new UserClaim { Id = 1, ClaimEntityId = 1, UserId = 1 });
+            builder.HasData(new UserClaim { Id = 5, ClaimEntityId = 5, UserId = 5 });
+            builder.HasData(new UserClaim { Id = 6, ClaimEntityId = 1000, UserId = 1 });
         }
     }
 }

@@ -75,7 +75,7 @@ namespace FenbeRen.One.DAL.Users
                 {
                     q = q.Where(filter);
                 }
-                q = q.Include(u => u.UserClaims).ThenInclude(uc => uc.ClaimEntity).AsQueryable();
+                q = q.Include(u => u.UserClaims).ThenInclude(uc => uc.ClaimEntity);
                 q = q.OrderBy(i => i.Id);
                 return q;
             });
