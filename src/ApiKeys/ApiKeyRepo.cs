@@ -66,7 +66,7 @@ internal class ApiKeyRepo<TDbContext> : EFCoreRepoBase<TDbContext, int, ApiKey>,
         string apiKeyType = Enum.GetName(typeof(ApiKeyType), apikey.ApiKeyType);
         if (string.IsNullOrEmpty(apiKeyType))
         {
-            apiKeyType = "Substation";// 默认.
+            apiKeyType = nameof(ApiKeyType.Substation);// 默认.
         }
         answer.Add(new Claim(nameof(ApiKeyType), apiKeyType));
 

@@ -7,6 +7,7 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using FenbeRen.One.FuncResources;
+using FenbeRen.One.DAL.Claims;
 using System.Collections.Generic;
 using System.Security.Claims;
 
@@ -30,11 +31,11 @@ namespace FenbeRen.One.DAL.FuncResources
                    );
             // All five claims use the role claim type. Every seeded resource allows c1 and c2, and
             // only the widest nodes also allow c3 to c5.
-            var c1 = new Claim(ClaimTypes.Role, "RootAdmin");
-            var c2 = new Claim(ClaimTypes.Role, "PE");
-            var c3 = new Claim(ClaimTypes.Role, "ME");
-            var c4 = new Claim(ClaimTypes.Role, "Tec");
-            var c5 = new Claim(ClaimTypes.Role, "Ope");
+            var c1 = new Claim(ClaimTypes.Role, ClaimDefines.V2_Claim_RootAdmin);
+            var c2 = new Claim(ClaimTypes.Role, ClaimDefines.V2_Claim_PE);
+            var c3 = new Claim(ClaimTypes.Role, ClaimDefines.V2_Claim_ME);
+            var c4 = new Claim(ClaimTypes.Role, ClaimDefines.V2_Claim_Technician);
+            var c5 = new Claim(ClaimTypes.Role, ClaimDefines.V2_Claim_Operator);
 
             // Configurable is set to false only on resources 1 to 4. Resources 5 onward keep the
             // property's default value.

@@ -6,6 +6,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using FenbeRen.One.Roles;
 using FenbeRen.One.Claims;
+using FenbeRen.One.DAL.Claims;
 
 namespace FenbeRen.One.DAL.Roles
 {
@@ -29,7 +30,7 @@ namespace FenbeRen.One.DAL.Roles
                 .OnDelete(DeleteBehavior.NoAction);
             // This maps role claim 1 to claim 1000, the same pair of ids that the user-claim seed
             // gives user 1.
-            builder.HasData(new RoleClaimMapping() { Id = 1, RoleId = 1, ClaimId = 1000 });
+            builder.HasData(new RoleClaimMapping() { Id = 1, RoleId = ClaimDefines.__Claim_Id__RootAdmin, ClaimId = ClaimDefines.__Claim_Id__SysAdmin });
         }
     }
 }

@@ -5,6 +5,7 @@
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using FenbeRen.One.Users;
+using FenbeRen.One.DAL.Claims;
 
 namespace FenbeRen.One.DAL.Users
 {
@@ -24,9 +25,9 @@ namespace FenbeRen.One.DAL.Users
             // Links user 1 to claims 1 and 1000 and user 5 to claim 5. Because both keys are
             // required, those user and claim rows must exist when the seed is applied. The role
             // mapping seed also maps role 1 to claim 1000.
-            builder.HasData(new UserClaim { Id = 1, ClaimEntityId = 1, UserId = 1 });
-            builder.HasData(new UserClaim { Id = 5, ClaimEntityId = 5, UserId = 5 });
-            builder.HasData(new UserClaim { Id = 6, ClaimEntityId = 1000, UserId = 1 });
+            builder.HasData(new UserClaim { Id = 1, ClaimEntityId = ClaimDefines.__Claim_Id__RootAdmin, UserId = 1 });
+            builder.HasData(new UserClaim { Id = 5, ClaimEntityId = ClaimDefines.__Claim_Id__Ope, UserId = 5 });
+            builder.HasData(new UserClaim { Id = 6, ClaimEntityId = ClaimDefines.__Claim_Id__SysAdmin, UserId = 1 });
         }
     }
 }
