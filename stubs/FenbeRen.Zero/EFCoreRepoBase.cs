@@ -34,6 +34,6 @@ public abstract class EFCoreRepoBase<TDbContext, TKey, TEntity> : IRepo<TKey, TE
         var q = query(_dbContext.Set<TEntity>());
         var total = await q.CountAsync();
         var items = await q.Skip((page - 1) * pageSize).Take(pageSize).ToListAsync();
-        return new PagedList<TEntity>(items, page, pageSize, total);
+        return new PagedList<TEntity>(items, total);
     }
 }
